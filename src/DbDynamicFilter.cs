@@ -12,9 +12,7 @@ namespace FTM.Data.DB
     using System.Linq;
     using System.Text;
     using System.Xml;
-    using FTM.Data.DB.Shared;
     using FTM.Data.DF;
-    using TaldaTor.Shared.Logging;
 
     #endregion
 
@@ -423,6 +421,12 @@ namespace FTM.Data.DB
         /// Result Set of Dynamic filter for persons domain
         /// </summary>
         public IEnumerable<Tuple<Int64, Int64>> Persons { get; set; }
+
+        /// <summary>
+        /// False while calculation of resultSet is still not ready and
+        /// therefore takn be not shown
+        /// </summary>
+        public Boolean ResultSetIsReady { get; set; }
 
         #endregion Properties
 

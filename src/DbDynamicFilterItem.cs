@@ -9,10 +9,7 @@ namespace FTM.Data.DB
     using System.Diagnostics.CodeAnalysis;
     using System.Text;
     using System.Xml;
-    using FTM.Data.DB.Shared;
     using FTM.Data.DF.Utils;
-
-    using TaldaTor.Shared.Logging;
     #endregion
 
     #region DbDynamicFilterItem
@@ -449,6 +446,11 @@ namespace FTM.Data.DB
                 Modified = true;
             }
         }
+
+        /// <summary>
+        /// IDMask used to cache certain type of dynamic filter.
+        /// </summary>
+        public TableIDMask TableIDMask { get; set; }
 
         #endregion Properties
 
