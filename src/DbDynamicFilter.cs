@@ -127,7 +127,7 @@ namespace FTM.Data.DB
         /// <param name="db">the database associated with the DynamicFilter</param>
         /// <param name="id">id of object</param>
         public DbDynamicFilter(IFtmDatabase db, Int32 id)
-            : base(db, new Object[] { id, 0, String.Empty, String.Empty, 0, 0, 0, 0, null })
+            : base(db, new Object[] { id, String.Empty, 0, 0, String.Empty, 0, null })
         {
         }
 
@@ -349,10 +349,37 @@ namespace FTM.Data.DB
         /// </summary>
         IEnumerable<Color> IDbDynamicFilter.Colors
         {
-            // Always empty, and the setter discards its value; the ColumnColors slot is never read
-            // or written through this interface.
-            get { return Enumerable.Empty<Color>(); }
-            set { }
+            // Kept in ColumnColors as A:R:G:B, separated by ", "; an empty or null cell holds none.
+            get
+            {
+                var colors = (String)base._data[ColumnColors];
+                if (String.IsNullOrEmpty(colors))
+                {
+                    return Enumerable.Empty<Color>();
+                }
+                return colors.Split(',')
+                    .Select(c => c.Split(':').Select(Int32.Parse).ToArray())
+                    .Select(p => Color.FromArgb(p[0], p[1], p[2], p[3]))
+                    .ToList();
+            }
+            set
+            {
+                base._data[ColumnColors] = value == null
+                    ? String.Empty
+                    : String.Join(", ", value.Select(c => String.Format("{0}:{1}:{2}:{3}", c.A, c.R, c.G, c.B)));
+                Modified = true;
+            }
+        }
+
+        /// <summary>
+        /// Answer the UI color at a position, or null when the filter has fewer colors
+        /// </summary>
+        /// <param name="index">zero-based position of the color</param>
+        /// <returns></returns>
+        private Color? GetColor(Int32 index)
+        {
+            var colors = ((IDbDynamicFilter)this).Colors.ToList();
+            return index < colors.Count ? colors[index] : (Color?)null;
         }
 
         /// <summary>
@@ -360,8 +387,7 @@ namespace FTM.Data.DB
         /// </summary>
         Color? IDbDynamicFilter.Color1
         {
-            // Color1 to Color4 always return null, consistent with Colors being empty.
-            get { return null; }
+            get { return GetColor(0); }
         }
 
         /// <summary>
@@ -369,7 +395,7 @@ namespace FTM.Data.DB
         /// </summary>
         Color? IDbDynamicFilter.Color2
         {
-            get { return null; }
+            get { return GetColor(1); }
         }
 
         /// <summary>
@@ -377,7 +403,7 @@ namespace FTM.Data.DB
         /// </summary>
         Color? IDbDynamicFilter.Color3
         {
-            get { return null; }
+            get { return GetColor(2); }
         }
 
         /// <summary>
@@ -385,7 +411,7 @@ namespace FTM.Data.DB
         /// </summary>
         Color? IDbDynamicFilter.Color4
         {
-            get { return null; }
+            get { return GetColor(3); }
         }
 
         /// <summary>
@@ -394,6 +420,8 @@ namespace FTM.Data.DB
         /// <param name="color"></param>
         void IDbDynamicFilter.SetSingleColor(Color? color)
         {
+            // The given color becomes the only one; null leaves none.
+            ((IDbDynamicFilter)this).Colors = color.HasValue ? new[] { color.Value } : new Color[0];
         }
 
         /// <summary>
@@ -401,17 +429,17 @@ namespace FTM.Data.DB
         /// </summary>
         Boolean IDbDynamicFilter.IsFrozen
         {
-            // Unboxes as Boolean although the column is declared Integer and the id constructor
-            // seeds 0, so a boxed integer here throws InvalidCastException.
-            get { return (Boolean)base._data[ColumnIsFrozen]; }
+            // The column is declared Integer: a row read back from the table or from XML holds an
+            // Int32 there, and the setter a Boolean, so the stored value is converted.
+            get { return Convert.ToBoolean(base._data[ColumnIsFrozen]); }
             set
             {
-                if ((Boolean)base._data[ColumnIsFrozen] == value)
+                if (Convert.ToBoolean(base._data[ColumnIsFrozen]) == value)
                 {
                     return;
                 }
-                // Writes a boxed Boolean into a column declared Integer; how it is saved depends
-                // on the DbRecord layer.
+                // Writes a boxed Boolean into a column declared Integer; the XML form writes it as
+                // 1 or 0.
                 base._data[ColumnIsFrozen] = value;
                 Modified = true;
             }

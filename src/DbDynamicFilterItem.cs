@@ -136,7 +136,7 @@ namespace FTM.Data.DB
         /// <param name="db">the database associated with the DynamicFilter</param>
         /// <param name="id">id of object</param>
         public DbDynamicFilterItem(IFtmDatabase db, Int32 id)
-            : base(db, new Object[] { id, 0, 0, String.Empty, String.Empty, 0, 0, 0, 0, null })
+            : base(db, new Object[] { id, 0, String.Empty, String.Empty, 0, 0, 0, 0, 0, null })
         {
         }
 

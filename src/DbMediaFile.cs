@@ -136,7 +136,7 @@ namespace FTM.Data.DB
         /// </summary>
         Size _szThumbnail = new Size(-1, -1);
 
-        public DbMediaFile(IFtmDatabase db, int id) : base(db, new object[] { id, string.Empty, string.Empty, string.Empty, string.Empty, new Bitmap(1, 1), DateTime.Now, Guid.NewGuid(), string.Empty, DateTime.Now, DateTime.Now, false }) { }
+        public DbMediaFile(IFtmDatabase db, int id) : base(db, new object[] { id, string.Empty, string.Empty, string.Empty, string.Empty, DateTime.Now, Guid.NewGuid(), string.Empty, DateTime.Now, DateTime.Now, false, null, null, null, null, 0, null, new Bitmap(1, 1) }) { }
 
         public DbMediaFile(
            IFtmDatabase db,
@@ -147,9 +147,9 @@ namespace FTM.Data.DB
            string date,
            System.Drawing.Image thumbnail,
            MediaID pid)
-           : base(db, new object[] { id, filename, caption ?? string.Empty, description ?? string.Empty, date ?? string.Empty, thumbnail ?? new Bitmap(1, 1), DateTime.Now, Guid.NewGuid(), pid.IsValid ? pid.ToString() : string.Empty, DateTime.Now, DateTime.Now, false }) { }
+           : base(db, new object[] { id, filename, caption ?? string.Empty, description ?? string.Empty, date ?? string.Empty, DateTime.Now, Guid.NewGuid(), pid.IsValid ? pid.ToString() : string.Empty, DateTime.Now, DateTime.Now, false, null, null, null, null, 0, null, thumbnail ?? new Bitmap(1, 1) }) { }
 
-        public DbMediaFile(IFtmDatabase db, int id, Guid guid) : base(db, new object[] { id, string.Empty, string.Empty, string.Empty, string.Empty, new Bitmap(1, 1), DateTime.Now, guid, string.Empty, DateTime.Now, DateTime.Now, false }) { }
+        public DbMediaFile(IFtmDatabase db, int id, Guid guid) : base(db, new object[] { id, string.Empty, string.Empty, string.Empty, string.Empty, DateTime.Now, guid, string.Empty, DateTime.Now, DateTime.Now, false, null, null, null, null, 0, null, new Bitmap(1, 1) }) { }
 
         public DbMediaFile(IFtmDatabase db, XmlNode node) : base(db, node) { }
 

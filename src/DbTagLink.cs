@@ -83,10 +83,10 @@ namespace FTM.Data.DB
             set
             {
                 // A null value sets both fields to 0. The writes go straight into the row array,
-                // so this setter does not set Modified itself, and Save() then writes only if the
-                // record was already modified.
+                // so the record is marked modified here for Save() to write it.
                 _data[ColumnLinkID] = (value == null) ? 0 : value.ID;
                 _data[ColumnLinkTableID] = (value == null) ? 0 : value.Table.LinkTableID;
+                Modified = true;
                 Save();
             }
         }
