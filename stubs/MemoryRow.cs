@@ -12,43 +12,108 @@ namespace FTM.Data.DB.Stubs
         #region Columns
 
         /// <summary>
-        /// The owner's ID (Fact, Note, Task, MediaLink, SourceLink); a child's person ID (ChildRelationship).
+        /// Fact, Note, Task, MediaLink, SourceLink: the owner's ID. ChildRelationship: the child's person ID.
         /// </summary>
         public const int ColumnOwnerID = 1;
+
         /// <summary>
-        /// The owner's LinkTableID; a child's relationship ID (ChildRelationship).
+        /// Fact, Note, Task, MediaLink, SourceLink: the LinkTableID of the owner's table.
         /// </summary>
         public const int ColumnOwnerTableID = 2;
-        public const int ColumnRelationshipID = 2;
+
         /// <summary>
-        /// Fact: its type. Person: its preferred relationship. MediaLink: the media file.
+        /// ChildRelationship: the relationship's ID.
+        /// </summary>
+        public const int ColumnRelationshipID = 2;
+
+        /// <summary>
+        /// Fact: its type.
         /// </summary>
         public const int ColumnFactTypeID = 3;
-        public const int ColumnPreferredRelationshipID = 3;
-        public const int ColumnMediaFileID = 3;
+
         /// <summary>
-        /// Fact and Person: the source count. MediaLink: the order.
+        /// Person: its preferred relationship's ID.
+        /// </summary>
+        public const int ColumnPreferredRelationshipID = 3;
+
+        /// <summary>
+        /// MediaLink: the media file's ID.
+        /// </summary>
+        public const int ColumnMediaFileID = 3;
+
+        /// <summary>
+        /// Fact and Person: the number of sources cited.
         /// </summary>
         public const int ColumnSourceCount = 4;
+
+        /// <summary>
+        /// MediaLink: the order of the media file.
+        /// </summary>
         public const int ColumnOrder = 4;
+
         /// <summary>
         /// Fact: the media linked to it. Person: the media linked to its facts and relationships.
         /// </summary>
         public const int ColumnMediaCount = 5;
+
         /// <summary>
-        /// Person: living (true, false or null for not known).
+        /// Person: living (true, false, or null for not known).
         /// </summary>
         public const int ColumnLiving = 6;
+
+        /// <summary>
+        /// Person: the birth place name.
+        /// </summary>
         public const int ColumnBirthPlaceName = 7;
+
+        /// <summary>
+        /// Person: the birth place ID.
+        /// </summary>
         public const int ColumnBirthPlaceID = 8;
+
+        /// <summary>
+        /// Person: the christening place name.
+        /// </summary>
         public const int ColumnChristeningPlaceName = 11;
+
+        /// <summary>
+        /// Person: the christening place ID.
+        /// </summary>
         public const int ColumnChristeningPlaceID = 12;
+
+        /// <summary>
+        /// Person: the death place name.
+        /// </summary>
         public const int ColumnDeathPlaceName = 15;
+
+        /// <summary>
+        /// Person: the death place ID.
+        /// </summary>
         public const int ColumnDeathPlaceID = 16;
+
+        /// <summary>
+        /// Person: a media file's ID.
+        /// </summary>
         public const int ColumnPersonMediaFileID = 19;
+
+        /// <summary>
+        /// Person, and each table but Fact and MediaLink: the update date.
+        /// </summary>
         public const int ColumnPersonUpdateDate = 24;
+
+        /// <summary>
+        /// Fact: the place ID.
+        /// </summary>
         public const int ColumnFactPlaceID = 7;
+
+        /// <summary>
+        /// Fact: the update date.
+        /// </summary>
         public const int ColumnFactUpdateDate = 12;
+
+        /// <summary>
+        /// MediaLink: the update date.
+        /// </summary>
         public const int ColumnMediaLinkUpdateDate = 7;
 
         #endregion
