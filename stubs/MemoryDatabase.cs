@@ -95,7 +95,7 @@ namespace FTM.Data.DB.Stubs
 
         private static object Cell(object[] data, int column) => column < data.Length ? data[column] : null;
 
-        private List<Entry> Where(DbTable table, int column, object value) =>
+        private List<Entry> RowsHolding(DbTable table, int column, object value) =>
             Rows(table).Values.Where(e => Equals(Cell(e.Data, column), value)).ToList();
 
         private List<T> Owned<T>(DbTable table, IDbDataObject owner) =>
@@ -133,7 +133,7 @@ namespace FTM.Data.DB.Stubs
 
             foreach (DbLink link in dataObject.Link ?? new DbLink[0])
             {
-                foreach (Entry row in Where(link.Table, link.Column, dataObject.ID))
+                foreach (Entry row in RowsHolding(link.Table, link.Column, dataObject.ID))
                 {
                     if (link.Remove == LinkRemove.Row)
                     {
@@ -235,13 +235,13 @@ namespace FTM.Data.DB.Stubs
         {
             if (dataObject.Table == DbPlace.Table)
             {
-                return Where(DbUtil.Fact, MemoryRow.ColumnFactPlaceID, dataObject.ID).Select(e => (IDbFact)e.Item).ToList();
+                return RowsHolding(DbUtil.Fact, MemoryRow.ColumnFactPlaceID, dataObject.ID).Select(e => (IDbFact)e.Item).ToList();
             }
             return LinkedOwners<IDbFact>((IDbMediaFile)dataObject, DbUtil.Fact);
         }
 
         public int PlaceReferenceCount(IDbPlace place) =>
-            Where(DbUtil.Fact, MemoryRow.ColumnFactPlaceID, place.ID).Count
+            RowsHolding(DbUtil.Fact, MemoryRow.ColumnFactPlaceID, place.ID).Count
             + Rows(DbUtil.Person).Values.Count(e => new[] { MemoryRow.ColumnBirthPlaceID, MemoryRow.ColumnChristeningPlaceID, MemoryRow.ColumnDeathPlaceID }
                 .Any(c => Equals(e.Data[c], place.ID)));
 
@@ -279,7 +279,7 @@ namespace FTM.Data.DB.Stubs
 
         public void Remove(IDbDataObject owner, IDbMediaFile mediaFile)
         {
-            foreach (MemoryRow link in Owned<MemoryRow>(DbUtil.MediaLink, owner).Where(l => Equals(l[MemoryRow.ColumnMediaFileID], mediaFile.ID)))
+            foreach (MemoryRow link in LinksTo(owner, mediaFile.ID))
             {
                 Rows(DbUtil.MediaLink).Remove(link.ID);
             }
@@ -290,11 +290,16 @@ namespace FTM.Data.DB.Stubs
                 .Select(l => Get(DbMediaFile.Table, l[MemoryRow.ColumnMediaFileID]) as IDbMediaFile)
                 .Where(m => m != null).ToList();
 
-        public IDbMediaLink GetMediaLink(int mediaId, IDbDataObject owner) =>
-            Owned<MemoryRow>(DbUtil.MediaLink, owner).FirstOrDefault(l => Equals(l[MemoryRow.ColumnMediaFileID], mediaId));
+        public IDbMediaLink GetMediaLink(int mediaId, IDbDataObject owner) => LinksTo(owner, mediaId).FirstOrDefault();
+
+        /// <summary>
+        /// An owner's links to one media file.
+        /// </summary>
+        private List<MemoryRow> LinksTo(IDbDataObject owner, int mediaId) =>
+            Owned<MemoryRow>(DbUtil.MediaLink, owner).Where(l => Equals(l[MemoryRow.ColumnMediaFileID], mediaId)).ToList();
 
         public IList<IDbMediaLink> GetMediaLinks(IDbMediaFile mediaFile) =>
-            Where(DbUtil.MediaLink, MemoryRow.ColumnMediaFileID, mediaFile.ID).Select(e => (IDbMediaLink)e.Item).ToList();
+            RowsHolding(DbUtil.MediaLink, MemoryRow.ColumnMediaFileID, mediaFile.ID).Select(e => (IDbMediaLink)e.Item).ToList();
 
         /// <summary>
         /// The records of a table that a media file is linked to.
@@ -321,7 +326,7 @@ namespace FTM.Data.DB.Stubs
         #region Relationships and sources
 
         public IList<IDbChildRelationship> GetChildRelationships(IDbRelationship relationship) =>
-            Where(DbUtil.ChildRelationship, MemoryRow.ColumnRelationshipID, relationship.ID).Select(e => (IDbChildRelationship)e.Item).ToList();
+            RowsHolding(DbUtil.ChildRelationship, MemoryRow.ColumnRelationshipID, relationship.ID).Select(e => (IDbChildRelationship)e.Item).ToList();
 
         public IDbChildRelationship CreateChildRelationship(IDbPerson person, IDbRelationship relationship)
         {
