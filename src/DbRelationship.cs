@@ -732,7 +732,15 @@ namespace FTM.Data.DB
 
 		public IList<long> MediaFilesIds(bool includePrivate)
 		{
-			return new List<long>();
+			List<long> ids = new List<long>();
+			foreach (IDbMediaFile mediaFile in Db.GetMediaFiles(this))
+			{
+				if (includePrivate || !mediaFile.IsPrivate)
+				{
+					ids.Add(mediaFile.ID);
+				}
+			}
+			return ids;
 		}
 
 		IList<IDbMediaFile> IDbRelationship.MediaFiles

@@ -210,6 +210,18 @@ namespace FTM.Data.DB.Tests
             Assert.Equal(-3, p1.SourceCount);
         }
 
+        [Fact]
+        public void MediaFilesIdsLeaveOutPrivateMediaUnlessAsked()
+        {
+            IDbRelationship relationship = Relationship(10, 1, 2);
+            IDbMediaFile shown = relationship.CreateMediaFile();
+            IDbMediaFile hidden = relationship.CreateMediaFile();
+            hidden.IsPrivate = true;
+
+            Assert.Equal(new long[] { shown.ID, hidden.ID }, relationship.MediaFilesIds(true));
+            Assert.Equal(new long[] { shown.ID }, relationship.MediaFilesIds(false));
+        }
+
         #endregion
 
         #region Media files
