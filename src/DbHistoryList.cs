@@ -55,7 +55,7 @@ namespace FTM.Data.DB
         /// UpdateDate is the local time now.
         /// </summary>
         public DbHistoryList(IFtmDatabase db, int id, int objectId, string actionDescription, DateTime date, int objectType)
-            : base(db, new object[] { id, objectId, string.Empty, actionDescription, date, objectType, DateTime.Now })
+            : base(db, new object[] { id, objectId, string.Empty, actionDescription, date, objectType, DateTime.Now, null })
         {
         }
 
@@ -63,7 +63,7 @@ namespace FTM.Data.DB
         /// Empty entry: object ID and type are 0, both texts are empty, and both dates are the
         /// local time now.
         /// </summary>
-        public DbHistoryList(IFtmDatabase db, int id) : base(db, new object[] { id, 0, String.Empty, String.Empty, DateTime.Now, 0, DateTime.Now })
+        public DbHistoryList(IFtmDatabase db, int id) : base(db, new object[] { id, 0, String.Empty, String.Empty, DateTime.Now, 0, DateTime.Now, null })
         {
         }
 

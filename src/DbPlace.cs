@@ -210,7 +210,7 @@ namespace FTM.Data.DB
 		/// <param name="db">The database the Place will be stored in.</param>
 		/// <param name="id">The ID that this place will be created with.</param>
 		public DbPlace(IFtmDatabase db, int id)
-			: base(db, new object[] { id, string.Empty, string.Empty, DateTime.Now, DateTime.Now })
+			: base(db, new object[] { id, string.Empty, string.Empty, DateTime.Now, DateTime.Now, null })
 		{
 		}
 

@@ -106,6 +106,11 @@ namespace FTM.Data.DB
         /// </summary>
         public void SetData(int column, object value)
         {
+            if (!IsValid)
+            {
+                return;
+            }
+
             _data[column] = value;
 
             // Keeps _id in step with element 0, so the value must be an int.

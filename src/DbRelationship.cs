@@ -251,7 +251,7 @@ namespace FTM.Data.DB
         /// <param name="db">The database the Relationship will be stored in.</param>
         /// <param name="id">The ID that this relationship will be created with.</param>
         public DbRelationship(IFtmDatabase db, int id)
-			: base(db, new object[] { id, null, null, 0, 0, 0, 0, 0, false, DateTime.Now, DateTime.Now })
+			: base(db, new object[] { id, null, null, 0, 0, 0, 0, 0, false, DateTime.Now, DateTime.Now, null })
 		{
 		}
 
@@ -580,7 +580,7 @@ namespace FTM.Data.DB
 		}
 		IDbFact IDbRelationship.CreateFactPreferred(int id, int factType, bool firstFactOfType)
 		{
-			return Db.CreateFactPreferred(this, factType, firstFactOfType);
+			return Db.CreateFactPreferred(this, id, factType, firstFactOfType);
 		}
 		bool IDbRelationship.AddFact(IDbFact fact)
 		{
@@ -627,7 +627,8 @@ namespace FTM.Data.DB
             // The fact is detached, not deleted: LinkId and TableId are set to 0 and the fact is
             // saved. Before that, a partner whose preferred type-4 fact is this one has that
             // preference cleared. Each partner's SourceCount also drops by the fact's source
-            // count, while media counts are left as they are. This always returns true.
+            // count and the partner is saved, while media counts are left as they are. This
+            // always returns true.
             IDbPerson person1 = null, person2 = null;
             if (((IDbRelationship)this).Person1ID > 0)
             {
@@ -659,10 +660,12 @@ namespace FTM.Data.DB
             if (person1 != null)
             {
                 person1.SourceCount -= fact.SourceCount;
+                person1.Save();
             }
             if (person2 != null)
             {
                 person2.SourceCount -= fact.SourceCount;
+                person2.Save();
             }
 			fact.LinkId = 0;
 			fact.TableId = 0;

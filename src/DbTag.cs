@@ -99,7 +99,8 @@ namespace FTM.Data.DB
                 false,
                 null,
                 DateTime.Now,
-                DateTime.Now
+                DateTime.Now,
+                null
             })
         {
         }
@@ -122,7 +123,8 @@ namespace FTM.Data.DB
                 false,
                 null,
                 DateTime.Now,
-                DateTime.Now
+                DateTime.Now,
+                null
             })
         {
         }

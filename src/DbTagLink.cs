@@ -34,7 +34,7 @@ namespace FTM.Data.DB
         /// Tag, link and table are all required here; NewInstance(db, id) passes 0 for each.
         /// </summary>
         public DbTagLink(IFtmDatabase db, int id, int tagID, int linkID, int linkTableID)
-            : base(db, new object[] { id, tagID, linkID, linkTableID, DateTime.Now, DateTime.Now })
+            : base(db, new object[] { id, tagID, linkID, linkTableID, DateTime.Now, DateTime.Now, null })
         {
         }
 

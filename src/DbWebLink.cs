@@ -44,14 +44,14 @@ namespace FTM.Data.DB
         /// Title and Url start null, and both dates come from the caller.
         /// </summary>
         public DbWebLink(IFtmDatabase db, int id, int linkId, int linkTableId, DateTime created, DateTime updated)
-            : base(db, new object[] { id, linkId, linkTableId, null, null, created, updated })
+            : base(db, new object[] { id, linkId, linkTableId, null, null, created, updated, null })
         { }
 
         /// <summary>
         /// Unattached link: LinkID and LinkTableID are 0, and both dates are the local time of
         /// creation.
         /// </summary>
-        public DbWebLink(IFtmDatabase db, int id) : base(db, new object[] { id, 0, 0, null, null, DateTime.Now, DateTime.Now })
+        public DbWebLink(IFtmDatabase db, int id) : base(db, new object[] { id, 0, 0, null, null, DateTime.Now, DateTime.Now, null })
         { }
 
         private static DbTrigger[] _triggers;

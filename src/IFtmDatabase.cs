@@ -99,7 +99,7 @@ namespace FTM.Data.DB
         /// Creates a fact of a relationship as its preferred one of that type; when firstFactOfType
         /// is set, only if it has none yet.
         /// </summary>
-        IDbFact CreateFactPreferred(IDbRelationship relationship, int factType, bool firstFactOfType);
+        IDbFact CreateFactPreferred(IDbRelationship relationship, int id, int factType, bool firstFactOfType);
 
         /// <summary>
         /// Attaches a fact to a relationship.

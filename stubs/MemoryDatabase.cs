@@ -213,10 +213,10 @@ namespace FTM.Data.DB.Stubs
             return fact;
         }
 
-        public IDbFact CreateFactPreferred(IDbRelationship relationship, int factType, bool firstFactOfType)
+        public IDbFact CreateFactPreferred(IDbRelationship relationship, int id, int factType, bool firstFactOfType)
         {
             bool hasPreferred = GetFactPreferred(relationship, factType) != null;
-            IDbFact fact = CreateFact(relationship, NextId(DbUtil.Fact), factType);
+            IDbFact fact = CreateFact(relationship, id, factType);
             if (!firstFactOfType || !hasPreferred)
             {
                 SetFactPreferred(relationship, fact);

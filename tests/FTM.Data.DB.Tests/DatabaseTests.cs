@@ -191,6 +191,10 @@ namespace FTM.Data.DB.Tests
             relationship.ClearFactPreferred(4);
             Assert.Null(relationship.GetFactPreferred(4));
             Assert.Null(p1.GetFactPreferred(4));
+
+            IDbFact wedding = relationship.CreateFactPreferred(200, 4, false);
+            Assert.Equal(200, wedding.ID);
+            Assert.Same(wedding, relationship.GetFactPreferred(4));
         }
 
         [Fact]

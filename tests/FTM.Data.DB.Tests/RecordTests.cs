@@ -34,6 +34,7 @@ namespace FTM.Data.DB.Tests
         [MemberData(nameof(NewRecords))]
         public void RecordReadsBackFromXmlAndRefusesAnotherTable(DbRecord record)
         {
+            Assert.Equal(((IDbDataObject)record).Table.Columns.Length, record.Data.Length);
             XmlNode node = record.ToXmlNode(new XmlDocument());
             var copy = (DbRecord)record.NewInstance(null, node);
 
