@@ -106,11 +106,10 @@ namespace FTM.Data.DB
                     _triggers = new DbTrigger[]
          {
             new DbTrigger(){
-               // When the caption (column 2), description (column 3) or private flag changes,
-               // every MediaLink row whose column 3 holds this file's ID gets column 7 set to the
-               // current local time.
+               // When the caption, description or private flag changes, every MediaLink row whose
+               // column 3 holds this file's ID gets column 7 set to the current local time.
                DataObject = DbUtil.MediaLink,
-               Condition = c=> ((string)c.Old[2] != (string)c.New[2] || (string)c.Old[3] != (string)c.New[3] || (bool?)c.Old[ColumnIsPrivate] != (bool?)c.New[ColumnIsPrivate]),
+               Condition = c=> ((string)c.Old[ColumnCaption] != (string)c.New[ColumnCaption] || (string)c.Old[ColumnDescription] != (string)c.New[ColumnDescription] || (bool?)c.Old[ColumnIsPrivate] != (bool?)c.New[ColumnIsPrivate]),
                Operation = TriggerOperation.Update,
                Filter = new TriggerFilter(){
                   Criteria = new[]{ new Tuple<int,int,TriggerDataOption>(3, DbMediaFile.ColumnId, TriggerDataOption.Current), },
@@ -341,9 +340,8 @@ namespace FTM.Data.DB
 
                 if (((IDbMediaFile)this).FileName != null && File.Exists(((IDbMediaFile)this).FileName))
                 {
-                    // Column 5 is ColumnModifiedTime. It records the file's UTC write time at the
-                    // moment the thumbnail was taken.
-                    _data[5] = File.GetLastWriteTimeUtc(((IDbMediaFile)this).FileName);
+                    // Records the file's UTC write time at the moment the thumbnail was taken.
+                    _data[ColumnModifiedTime] = File.GetLastWriteTimeUtc(((IDbMediaFile)this).FileName);
                 }
 
                 if (value != null && value.Width > 1 && value.Height > 1)
@@ -472,7 +470,7 @@ namespace FTM.Data.DB
                 // Reads the raw stored name, not the expanded FileName, because only the "~\"
                 // prefix marks a file inside the media folder. Names shorter than two characters
                 // are never inside it.
-                String fn = (string)_data[1] ?? String.Empty;
+                String fn = (string)_data[ColumnFileName] ?? String.Empty;
                 if (fn.Length < 2)
                     return false;
                 return fn.Substring(0, 2).Equals(@"~\");

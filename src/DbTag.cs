@@ -24,33 +24,31 @@ namespace FTM.Data.DB
         // IDbTag required properties
         string IDbTag.Name
         {
-            // The literal indexes 1 to 5 in these properties correspond to ColumnName through
-            // ColumnTableId; change both together if the columns move.
-            get { return GetData<string>(1); }
-            set { SetData(1, value); Modified = true; }
+            get { return GetData<string>(ColumnName); }
+            set { SetData(ColumnName, value); Modified = true; }
         }
         bool IDbTag.IsSystem
         {
-            get { return GetData<bool>(2); }
-            set { SetData(2, value); Modified = true; }
+            get { return GetData<bool>(ColumnIsSystem); }
+            set { SetData(ColumnIsSystem, value); Modified = true; }
         }
         /// <summary>
         /// Color and TableId are nullable, and new tags start with null in both.
         /// </summary>
         int? IDbTag.Color
         {
-            get { return GetData<int?>(3); }
-            set { SetData(3, value); Modified = true; }
+            get { return GetData<int?>(ColumnColor); }
+            set { SetData(ColumnColor, value); Modified = true; }
         }
         bool IDbTag.Emphasize
         {
-            get { return GetData<bool>(4); }
-            set { SetData(4, value); Modified = true; }
+            get { return GetData<bool>(ColumnEmphasize); }
+            set { SetData(ColumnEmphasize, value); Modified = true; }
         }
         int? IDbTag.TableId
         {
-            get { return GetData<int?>(5); }
-            set { SetData(5, value); Modified = true; }
+            get { return GetData<int?>(ColumnTableId); }
+            set { SetData(ColumnTableId, value); Modified = true; }
         }
 
         // Table definition
