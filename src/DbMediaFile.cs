@@ -312,15 +312,15 @@ namespace FTM.Data.DB
                         // longer matches it, a new thumbnail is built from the file. -1 or 1 means
                         // no size is known yet, so no check is made.
                         if (_szThumbnail.Width > 1 && image.Width != _szThumbnail.Width)
-                            image = ImageUtils.CreateThumbnail(((IDbMediaFile)this).FileName) as Image;
+                            image = ImageUtils.CreateThumbnail(((IDbMediaFile)this).FileName);
                         else if (_szThumbnail.Height > 1 && image.Height != _szThumbnail.Height)
-                            image = ImageUtils.CreateThumbnail(((IDbMediaFile)this).FileName) as Image;
+                            image = ImageUtils.CreateThumbnail(((IDbMediaFile)this).FileName);
                     }
                 }
                 catch
                 {
                     // An unreadable stored bitmap falls back to a thumbnail built from the file.
-                    image = ImageUtils.CreateThumbnail(((IDbMediaFile)this).FileName) as Image;
+                    image = ImageUtils.CreateThumbnail(((IDbMediaFile)this).FileName);
                 }
                 
                 // A 1x1 bitmap is the empty placeholder, so it is reported as no thumbnail (null).
@@ -430,7 +430,7 @@ namespace FTM.Data.DB
 
         bool IDbMediaFile.Remove(IDbNote note)
         {
-            return Db.Remove((IDbDataObject)note);
+            return Db.Remove(note);
         }
 
         IList<IDbNote> IDbMediaFile.Notes

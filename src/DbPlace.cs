@@ -101,7 +101,7 @@ namespace FTM.Data.DB
 						Operation = TriggerOperation.Update,
 						DataObject = DbUtil.Person,
 						Condition = c =>
-							!(c.Old[ColumnName]).Equals((string)c.New[ColumnName]),
+							!c.Old[ColumnName].Equals(c.New[ColumnName]),
 						Filter = new TriggerFilter
 						{
 							Criteria = new Tuple<int, int, TriggerDataOption>[]
@@ -124,7 +124,7 @@ namespace FTM.Data.DB
 						Operation = TriggerOperation.Update,
 						DataObject = DbUtil.Person,
 						Condition = c =>
-							!(c.Old[ColumnName]).Equals( (string)c.New[ColumnName]),
+							!c.Old[ColumnName].Equals(c.New[ColumnName]),
 						Filter = new TriggerFilter
 						{
 							Criteria = new Tuple<int, int, TriggerDataOption>[]
@@ -147,7 +147,7 @@ namespace FTM.Data.DB
 						Operation = TriggerOperation.Update,
 						DataObject = DbUtil.Person,
 						Condition = c =>
-							!(c.Old[ColumnName]).Equals( (string)c.New[ColumnName]),
+							!c.Old[ColumnName].Equals(c.New[ColumnName]),
 						Filter = new TriggerFilter
 						{
 							Criteria = new Tuple<int, int, TriggerDataOption>[]
@@ -170,7 +170,7 @@ namespace FTM.Data.DB
 						Operation = TriggerOperation.Update,
 						DataObject = DbUtil.Fact,
 						Condition = c =>
-							!(c.Old[ColumnName]).Equals( (string)c.New[ColumnName]),
+							!c.Old[ColumnName].Equals(c.New[ColumnName]),
 						Filter = new TriggerFilter
 						{
 							Criteria = new Tuple<int, int, TriggerDataOption>[]

@@ -134,7 +134,7 @@ namespace FTM.Data.DB
             T returnData = (T)_data[column];
 
             //Check to see if this column is a DelayLoad column
-            if (GetTable().Columns[column].DelayLoad == true)
+            if (GetTable().Columns[column].DelayLoad)
             {
                 //Check for Null
                 if (EqualityComparer<T>.Default.Equals(returnData, default(T)))
