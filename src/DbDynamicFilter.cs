@@ -471,9 +471,9 @@ namespace FTM.Data.DB
             var other = obj as IDbDynamicFilter;
             if (other == null)
             {
-                StringBuilder tmp = new StringBuilder();
-                tmp.AppendFormat("Object is not a(n) {0}", GetType().Name);
-                throw new ArgumentException(tmp.ToString());
+                StringBuilder message = new StringBuilder();
+                message.AppendFormat("Object is not a(n) {0}", GetType().Name);
+                throw new ArgumentException(message.ToString());
             }
             // Orders by ToString text, not by id, so two different filters with equal text compare
             // as 0.

@@ -466,9 +466,9 @@ namespace FTM.Data.DB
             var other = obj as IDbDynamicFilterItem;
             if (other == null)
             {
-                StringBuilder tmp = new StringBuilder();
-                tmp.AppendFormat("Object is not a(n) {0}", GetType().Name);
-                throw new ArgumentException(tmp.ToString());
+                StringBuilder message = new StringBuilder();
+                message.AppendFormat("Object is not a(n) {0}", GetType().Name);
+                throw new ArgumentException(message.ToString());
             }
             // Ordering is by ToString text, so the sort order follows however DbRecord formats
             // itself.

@@ -250,18 +250,18 @@ namespace FTM.Data.DB
         /// </summary>
         public virtual bool SaveWithoutTimeStamp()
         {
-            var isSuccesful = false;
+            var isSuccessful = false;
 
             // Modified is cleared even when nothing was saved or the save failed, and the result
             // is false in both cases.
             if (Modified && IsValid)
             {
-                isSuccesful = _db.Save(this);
+                isSuccessful = _db.Save(this);
             }
 
             Modified = false;
 
-            return isSuccesful;
+            return isSuccessful;
         }
 
         /// <summary>
@@ -269,19 +269,19 @@ namespace FTM.Data.DB
         /// </summary>
         public virtual bool Save()
         {
-            var isSuccesful = false;
+            var isSuccessful = false;
 
             if (Modified && IsValid)
             {
                 // The stamp is set before the write so it goes out with the row. Setting it marks
                 // the record modified again, and the line after the save clears that.
                 UpdateDate = DateTime.Now;
-                isSuccesful = _db.Save(this);
+                isSuccessful = _db.Save(this);
             }
 
             Modified = false;
 
-            return isSuccesful;
+            return isSuccessful;
         }
 
         /// <summary>

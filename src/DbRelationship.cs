@@ -371,22 +371,22 @@ namespace FTM.Data.DB
         {
             if (personID > 0)
             {
-                IDbPerson child = Db.GetPerson(personID);
-                if (child == null)
+                IDbPerson person = Db.GetPerson(personID);
+                if (person == null)
                 {
                     return;
                 }
                 if (mediaCount != 0)
                 {
-                    child.MediaIndirectlyLinkedCount += mediaCount;
+                    person.MediaIndirectlyLinkedCount += mediaCount;
                 }
                 if (sourceCount != 0)
                 {
-                    child.SourceCount += sourceCount;
+                    person.SourceCount += sourceCount;
                 }
                 if (mediaCount != 0 || sourceCount != 0)
                 {
-                    child.Save();
+                    person.Save();
                 }
             }
         }

@@ -76,35 +76,35 @@ namespace FTM.Data.DB
                 return false;
             }
 
-            var temp = s.Split('.');
-            if (temp.Length != 3)
+            var parts = s.Split('.');
+            if (parts.Length != 3)
             {
                 return false;
             }
 
-            Int32 d;
+            Int32 version;
             // Int32.TryParse uses the current culture and allows leading and trailing whitespace
             // and a sign, so " -1" parses.
-            if (!Int32.TryParse(temp[0], out d))
+            if (!Int32.TryParse(parts[0], out version))
             {
                 return false;
             }
 
-            Int32 m;
-            if (!Int32.TryParse(temp[1], out m))
+            Int32 revision;
+            if (!Int32.TryParse(parts[1], out revision))
             {
                 return false;
             }
 
-            Int32 p;
-            if (!Int32.TryParse(temp[2], out p))
+            Int32 platform;
+            if (!Int32.TryParse(parts[2], out platform))
             {
                 return false;
             }
 
             // Assigned only when all three parts parse, so a false result always leaves descriptor
             // null.
-            descriptor = new FileDescriptor(d, m, p);
+            descriptor = new FileDescriptor(version, revision, platform);
             return true;
         }
 
